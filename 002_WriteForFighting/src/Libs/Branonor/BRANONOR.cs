@@ -56,4 +56,40 @@ namespace Libs.Branonor {
     }
     #endregion
   }
+  internal struct Circle {
+    public PointD center;
+    public double radius;
+    public Circle(PointD par1Center, double par2Radius) {
+      center = par1Center;
+      radius = par2Radius;
+    }
+  }
+  internal struct Rect {
+    public PointD leftTop;
+    public double width;
+    public double height;
+    public Rect(PointD par1LeftTop, double par2Width, double par3Height) {
+      leftTop = par1LeftTop;
+      width = par2Width;
+      height = par3Height;
+    }
+  }
+  internal static class Collision {
+    /// <summary>
+    /// True when the two circles touch or overlap.
+    /// </summary>
+    public static bool GetIsHitCircleAndCircle(Circle par1, Circle par2) {
+      var distance = par1.center - par2.center;
+      var radiusSum = par1.radius + par2.radius;
+      return distance.x * distance.x + distance.y * distance.y <= radiusSum * radiusSum;
+    }
+    /// <summary>
+    /// True when the point lies inside the rectangle; its left and top edges count as inside, its
+    /// right and bottom edges as outside.
+    /// </summary>
+    public static bool GetIsHitRectAndPoint(Rect par1, PointD par2) {
+      return par1.leftTop.x <= par2.x && par2.x < par1.leftTop.x + par1.width
+        && par1.leftTop.y <= par2.y && par2.y < par1.leftTop.y + par1.height;
+    }
+  }
 }

@@ -2,6 +2,8 @@ using Libs.Branonor;
 
 namespace WriteForFighting.Game.View.Control
 {
+    internal delegate void ButtonEventHandler();
+
     /// <summary>
     /// Base for clickable controls: polls the mouse every tick and raises OnButtonClicked when the
     /// left button is pressed and released over the collision box.
