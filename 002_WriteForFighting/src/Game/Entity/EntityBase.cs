@@ -267,11 +267,11 @@ namespace WriteForFighting.Game.Entity
         /// </returns>
         public bool GetIsHitEntity(EntityBase par1Entity)
         {
-            // Tests circles centred on X and Y, not on the offset collision centres; dead targets
+            // Tests the circles at the collision centres of each entity's last Update; dead targets
             // never count as hits.
             return !par1Entity.IsDeath && Collision.GetIsHitCircleAndCircle(
-                new Circle(new PointD(X, Y), CollisionCircleRadius),
-                new Circle(new PointD(par1Entity.X, par1Entity.Y), par1Entity.CollisionCircleRadius));
+                new Circle(new PointD(CollisionCircleX, CollisionCircleY), CollisionCircleRadius),
+                new Circle(new PointD(par1Entity.CollisionCircleX, par1Entity.CollisionCircleY), par1Entity.CollisionCircleRadius));
         }
 
         /// <summary>

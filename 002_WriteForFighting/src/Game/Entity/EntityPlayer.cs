@@ -150,14 +150,14 @@ namespace WriteForFighting.Game.Entity
         }
 
         /// <summary>
-        /// Collects every living bullet, including this craft's own, despite the name.
+        /// Collects every living bullet fired by a craft of another PlayerType.
         /// </summary>
         private EntityInfo[] GetEnemyBulletsInfo()
         {
             var list = new List<EntityInfo>();
             foreach (var entity in entityBulletsManager.Entities)
             {
-                if (entity is EntityBullet && !entity.IsDeath)
+                if (entity is EntityBullet && !entity.IsDeath && ((EntityBullet)entity).LanchedPlayer.PlayerType != PlayerType)
                 {
                     list.Add(new EntityInfo(entity.X, entity.Y, entity.Angle, entity.MaxHealth, entity.Health));
                 }
