@@ -51,9 +51,9 @@ namespace WriteForFighting.Game.Asset
         {
             //機体画像 読み込み
             Players = new int[2];
-            // Cuts player.png into 60x60 cells; the count is 2 but the split is 1 by 1, and the
-            // result is written into Players starting at index 0.
-            if (Libs.DX.LoadDivGraph(@"asset\graph\player.png", 2, 1, 1, 60, 60, out Players[0]) == -1)
+            // Cuts player.png into two 60x60 cells, one above the other, and writes the result
+            // into Players starting at index 0.
+            if (Libs.DX.LoadDivGraph(@"asset\graph\player.png", 2, 1, 2, 60, 60, out Players[0]) == -1)
             {
                 // Any missing asset stops initialisation at once, so handles loaded before it
                 // remain set while later ones stay zero.

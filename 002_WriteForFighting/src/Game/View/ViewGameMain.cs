@@ -164,9 +164,17 @@ namespace WriteForFighting.Game.View
                             x = Player2DefaultX;
                             break;
                     }
-                    // Rebuilding reloads the program from the file, so a file that has since
-                    // changed or vanished is loaded anew here.
-                    entityPlayersManager.OverwriteEntity(new EntityPlayer(x, PlayerDefaultY, 0, entity.PlayerProgramPath, entityBulletsManager, entity.PlayerType), i);
+                    // Rebuilding reloads the program from the file; a file that can no longer be
+                    // loaded is reported as LoadPlayer does, and its side is left as it was.
+                    try
+                    {
+                        entityPlayersManager.OverwriteEntity(new EntityPlayer(x, PlayerDefaultY, 0, entity.PlayerProgramPath, entityBulletsManager, entity.PlayerType), i);
+                    }
+                    catch (Exception ex) when (ex is BadImageFormatException || ex is System.IO.IOException)
+                    {
+                        Console.WriteLine(ex);
+                        MessageBox.Show("'" + entity.PlayerProgramPath + "'の読み込みに失敗しました。", "Write For Fighting", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
                 }
             }
         }
