@@ -66,12 +66,12 @@ namespace WriteForFighting.Game.Asset
             // PlayerType, so PlayerType must stay within 0 to 4.
             for (int i = 0; i < 5; i++)
             {
-                string dir = @"asset\graph\bullets\bullet" + i + GraphExtension;
-                Bullets[i] = Libs.DX.LoadGraph(dir);
+                string path = @"asset\graph\bullets\bullet" + i + GraphExtension;
+                Bullets[i] = Libs.DX.LoadGraph(path);
                 // The library returns -1 on load failure; every asset is checked the same way.
                 if (Bullets[i] == -1)
                 {
-                    throw new System.IO.FileLoadException(LoadWrongMessage, dir);
+                    throw new System.IO.FileLoadException(LoadWrongMessage, path);
                 }
             }
             

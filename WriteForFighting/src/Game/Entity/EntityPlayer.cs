@@ -107,14 +107,14 @@ namespace WriteForFighting.Game.Entity
             {
                 isRequestedToLanchABullet = false;
                 // The muzzle is 13 pixels ahead of the centre, rotated with the craft.
-                Libs.Branonor.Vector par3FirePos = new Libs.Branonor.Vector(0, -13);
-                par3FirePos.RotateVector(Angle);
-                var bullet = new EntityBullet(X + par3FirePos.x, Y + par3FirePos.y, Angle, this);
-                var par2MovePower = new Libs.Branonor.Vector();
+                Libs.Branonor.Vector firePos = new Libs.Branonor.Vector(0, -13);
+                firePos.RotateVector(Angle);
+                var bullet = new EntityBullet(X + firePos.x, Y + firePos.y, Angle, this);
+                var movePower = new Libs.Branonor.Vector();
                 // Bullets travel 1.75 pixels per update along the heading.
-                par2MovePower.y = -1.75;
-                par2MovePower.RotateVector(Angle);
-                bullet.vector = par2MovePower;
+                movePower.y = -1.75;
+                movePower.RotateVector(Angle);
+                bullet.vector = movePower;
                 Libs.DX.PlaySoundMem(Sound.Shoot, Libs.DX.DX_PLAYTYPE_BACK);
                 par3BulletsManager.SpawnEntity(bullet);
             }

@@ -46,21 +46,21 @@ namespace WriteForFighting.Game.Entity.Effect
             // at frame 1.
             if (Age % 5 == 0)
             {
-                animeFlame++;
+                animeFrame++;
             }
             // After frame 6 the effect marks itself dead instead of reading beyond the seven-frame
             // array.
-            if (6 < animeFlame)
+            if (6 < animeFrame)
             {
                 IsDeath = true;
                 return;
             }
             // Offsets by half of the 60x60 cell so the image is centred on X and Y.
-            Libs.DX.DrawGraph((int)X - 30, (int)Y - 30, graphHandles[animeFlame], Libs.DX.TRUE);
+            Libs.DX.DrawGraph((int)X - 30, (int)Y - 30, graphHandles[animeFrame], Libs.DX.TRUE);
         }
 
         private int[] graphHandles;
-        private int animeFlame;
+        private int animeFrame;
         private bool isSmall;
     }
 }

@@ -42,7 +42,7 @@ namespace WriteForFighting.Game.View.Control
         /// Searches free slots after the last one used, wrapping around once; if every slot is full
         /// the control is silently dropped.
         /// </summary>
-        public void AddControl(ControlBase entity)
+        public void AddControl(ControlBase control)
         {
             for (int l = 0; l < 2; l++)
             {
@@ -50,7 +50,7 @@ namespace WriteForFighting.Game.View.Control
                 {
                     if (controls[i] == null)
                     {
-                        controls[i] = entity;
+                        controls[i] = control;
                         usedArrayHeader = i;
                         return;
                     }
