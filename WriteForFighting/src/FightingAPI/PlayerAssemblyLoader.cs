@@ -26,7 +26,7 @@ namespace WriteForFighting.FightingAPI
                     var atts = type.GetCustomAttributes();
                     foreach (var att in atts)
                     {
-                        if (att.GetType().Equals(new PlayerProgramAttribute("", "", "").GetType()))
+                        if (att.GetType().Equals(typeof(PlayerProgramAttribute)))
                         {
                             // The attribute only triggers a load message; a matching type is
                             // returned whether or not it carries PlayerProgramAttribute.
@@ -54,7 +54,7 @@ namespace WriteForFighting.FightingAPI
             var atts = player.GetType().GetCustomAttributes();
             foreach (var att in atts)
             {
-                if (att.GetType().Equals(new PlayerProgramAttribute("", "", "").GetType()))
+                if (att.GetType().Equals(typeof(PlayerProgramAttribute)))
                 {
                     return (PlayerProgramAttribute)att;
                 }

@@ -74,7 +74,7 @@ namespace WriteForFighting.Game.Entity
                 var player = (EntityPlayer)entity;
                 // The enemy is the first other player in the array; a dead one leaves the enemy
                 // info all zeros.
-                if (player != null && (object)player != (object)this)
+                if (player != null && player != this)
                 {
                     if (player.IsDeath)
                     {
