@@ -7,7 +7,7 @@ using Xunit;
 namespace WriteForFighting.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: headings, the field's edges, the managers' slots and the hit tests.
+    /// The rules the game rests on: headings, the field's edges, the managers' slots and the hit tests.
     /// </summary>
     public class RuleTests
     {
@@ -26,7 +26,7 @@ namespace WriteForFighting.Tests
         public void CraftsCollisionCircleIsHeldInsideTheField(double x, double y, double expectedCircleX, double expectedCircleY)
         {
             var bullets = new EntityManager(128, true);
-            var craft = new EntityPlayer(x, y, 0, JobTests.SampleDll, bullets, 0);
+            var craft = new EntityPlayer(x, y, 0, GameTests.SampleDll, bullets, 0);
             craft.Update(1, new EntityManager(2, false), bullets, bullets);
             Assert.Equal(expectedCircleX, craft.CollisionCircleX, 9);
             Assert.Equal(expectedCircleY, craft.CollisionCircleY, 9);
@@ -38,7 +38,7 @@ namespace WriteForFighting.Tests
             var bullets = new EntityManager(128, true);
             var craft = new EntityPlayer(300, 300, 0, typeof(RecordingPlayer).Assembly.Location, bullets, 0);
             bullets.SpawnEntity(new EntityBullet(0, 0, 0, craft));
-            bullets.SpawnEntity(new EntityBullet(0, 0, 0, new EntityPlayer(100, 100, 0, JobTests.SampleDll, bullets, 1)));
+            bullets.SpawnEntity(new EntityBullet(0, 0, 0, new EntityPlayer(100, 100, 0, GameTests.SampleDll, bullets, 1)));
             craft.Update(1, new EntityManager(2, false), bullets, bullets);
             Assert.Equal(1, ((RecordingPlayer)craft.Player).EnemyBulletsSeen);
         }

@@ -31,9 +31,10 @@ namespace WriteForFighting.Tests
     }
 
     /// <summary>
-    /// One test a job, through the game's classes as the program joins them.
+    /// One test for each use of the game: start, load, play, stop and steer, through its classes as
+    /// the program joins them.
     /// </summary>
-    public class JobTests
+    public class GameTests
     {
         internal static readonly string SampleDll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestFightingAPI.dll");
 
