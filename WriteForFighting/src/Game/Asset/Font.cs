@@ -26,7 +26,7 @@ namespace WriteForFighting.Game.Asset
         /// Shift_JIS byte width times 6 in EntityPlayer assumes this 12-point font draws about 6
         /// pixels per byte.
         /// </summary>
-        public static int GosickNormalAA { get; private set; }
+        public static int GothicNormalAA { get; private set; }
         /// <summary>
         /// フォントデータを初期化します。
         /// </summary>
@@ -73,8 +73,8 @@ namespace WriteForFighting.Game.Asset
             }
 
             // Used for player names under each craft.
-            GosickNormalAA = Libs.DX.CreateFontToHandle("MSゴシック", 12, 2, 2, 0, 1);
-            if (GosickNormalAA == -1)
+            GothicNormalAA = Libs.DX.CreateFontToHandle("MSゴシック", 12, 2, 2, 0, 1);
+            if (GothicNormalAA == -1)
             {
                 throw new System.IO.IOException(CreateWrongMessage + @"MSゴシック");
             }

@@ -128,7 +128,7 @@ namespace WriteForFighting.Game.Entity
                 (int)Y + 18 + 12, colorNameBack, Libs.DX.TRUE);
             Libs.DX.SetDrawBlendMode(Libs.DX.DX_BLENDMODE_NOBLEND, 0);
             Libs.DX.DrawStringFToHandle((float)X - playerNameStringLong / 2, (float)Y + 18, playerName, colorNameString,
-                Font.GosickNormalAA);
+                Font.GothicNormalAA);
             Libs.DX.DrawBox((int)(X - 30) - 1, (int)Y + 32 - 1, (int)(X + 30) + 1, (int)Y + 32 + 2 + 1,
                 colorHealthBarEdge, Libs.DX.FALSE);
             if (0 < Health && Health != InfinityHealth)
